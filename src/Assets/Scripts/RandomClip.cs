@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RandomClip : MonoBehaviour {
+
+	public AudioClip[] clips;
+
+	// Use this for initialization
+	void Start () {
+		AudioClip clip = clips [Random.Range (0, clips.Length)];
+		GetComponent<AudioSource> ().clip = clip;
+		GetComponent<AudioSource> ().Play ();
+	}
+}

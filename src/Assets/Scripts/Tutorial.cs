@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class Tutorial : MonoBehaviour {
+	public GameObject[] board;
+
+	GameObject gLocig;
+	GameLogic gLogicScript;
+	int i;
+	public float restTime = 0.5f;
+	float lastTouchTime;
+
+	// Use this for initialization
+	void Start () {
+		gLocig = GameObject.Find("GameLogic");
+		gLogicScript = gLocig.GetComponent<GameLogic>();
+		lastTouchTime = Time.time;
+	}
+	
+	void OnMouseUpAsButton(){
+		if (Time.time - lastTouchTime > restTime) {
+			board [i].GetComponent<Animator>().SetTrigger("Move");
+			i++;
+			if (i==5){
+				PlayerPrefs.SetString("tutorial","tutorial");
+				gLogicScript.tutorial = false;
+				this.gameObject.SetActive(false);
+			}else{
+				board [i].SetActive(true);
+			}
+			lastTouchTime = Time.time;
+		}
+	}
+}
