@@ -222,6 +222,7 @@ public class GameLogic : MonoBehaviour {
 	void Win() {
 		
 		specialbar.SetActive(true);
+		specialbar.SendMessage("FadeIn", 0.25f);
 		time -= timeGain;
 
 		gameObject.SendMessage("Reset");
