@@ -67,7 +67,7 @@ public static class Scene {
 		Make("Pupet", player.transform, 0, 0);
 		Make("Shock", player.transform, 0, 0, 0, false);
 		input.playerCollider = playerCollider;
-		input.point = Make("Point", null, 0, 0, 0, false);
+		input.point = Make("Point", null, 0, 0);
 
 		game.easyLevels = new[] { Level("Easy1", 0), Level("Easy2", 0) };
 		game.hardLevels = new[] { Level("Hard1", -0.9f, 0.9f) };
