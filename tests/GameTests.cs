@@ -29,6 +29,7 @@ public class GameTests {
 	static string Px(Vector3 p) => (int)(270 + p.x * 96) + " " + (int)(480 + (p.y - Camera.main.transform.position.y) * 96);
 	static string At(float x, float y) => Px(new Vector3(x, y, 0));
 	static Vector3 Pos(string name) => GameObject.Find(name).transform.position;
+	static string[] Texts() => new[] { "TextLast", "CircleScore", "ComparedScore" }.Select(n => GameObject.Find(n).GetComponent<TextMesh>().text).ToArray();
 	static float Bar() => GameObject.Find("GreenBar").transform.localPosition.x;
 	Vector3 Holder(int level) => game.levels[level].transform.GetChild(0).FindChild("PlayerHolder").position;
 
@@ -48,7 +49,7 @@ public class GameTests {
 	[Fact]
 	public void StartShowsSavedScoresAndPlayStartsTheFirstLevel() {
 		Start("tutorial\ttutorial\nBest\t7\nFirst\t4");
-		Assert.Equal(new[] { "4", "7", "7/50" }, new[] { "TextLast", "CircleScore", "ComparedScore" }.Select(n => GameObject.Find(n).GetComponent<TextMesh>().text));
+		Assert.Equal(new[] { "4", "7", "7/50" }, Texts());
 		Play();
 		Assert.False(game.menu.activeSelf);
 		Assert.False(game.tutorialObj.activeSelf);
@@ -175,7 +176,7 @@ public class GameTests {
 		WinLevel();
 		Run("wait 12");
 		Assert.Equal((2, 1), (PlayerPrefs.GetInt("Best"), PlayerPrefs.GetInt("First")));
-		Assert.Equal(new[] { "1", "2", "2/50" }, new[] { "TextLast", "CircleScore", "ComparedScore" }.Select(n => GameObject.Find(n).GetComponent<TextMesh>().text));
+		Assert.Equal(new[] { "1", "2", "2/50" }, Texts());
 		Assert.Equal(-20f, game.menu.transform.position.y);
 		Assert.Equal(-20f, Camera.main.transform.position.y);
 		Assert.Contains("LogEndGame, 1 levels done", log.ToString());
