@@ -14,7 +14,6 @@ while (!quit && (line = System.Console.ReadLine()) != null) {
 }
 
 public static class Scene {
-	const float Unit = 96;
 	static Vector2 finger;
 	static bool touching;
 
@@ -171,8 +170,8 @@ public static class Scene {
 		List<string> seen = new List<string> { "camera y=" + cameraY.ToString("0.##", CultureInfo.InvariantCulture) };
 		foreach (Transform t in Object.FindObjectsOfType<Transform>()) {
 			TextMesh text = t.GetComponent<TextMesh>();
-			int x = (int)System.Math.Round(UnityEngine.Screen.width / 2f + t.position.x * Unit);
-			int y = (int)System.Math.Round(UnityEngine.Screen.height / 2f + (t.position.y - cameraY) * Unit);
+			Vector3 pixel = Camera.main.WorldToScreenPoint(t.position);
+			int x = (int)System.Math.Round(pixel.x), y = (int)System.Math.Round(pixel.y);
 			if ((text != null || t.GetComponent<Collider2D>() != null) && x >= 0 && x <= UnityEngine.Screen.width && y >= 0 && y <= UnityEngine.Screen.height) {
 				seen.Add(t.name + "@(" + x + "," + y + ")" + (text != null ? " \"" + text.text + "\"" : ""));
 			}

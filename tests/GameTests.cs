@@ -26,7 +26,10 @@ public class GameTests {
 		foreach (string command in commands) Scene.Run(command);
 	}
 
-	static string Px(Vector3 p) => (int)(270 + p.x * 96) + " " + (int)(480 + (p.y - Camera.main.transform.position.y) * 96);
+	static string Px(Vector3 p) {
+		Vector3 pixel = Camera.main.WorldToScreenPoint(p);
+		return (int)pixel.x + " " + (int)pixel.y;
+	}
 	static string At(float x, float y) => Px(new Vector3(x, y, 0));
 	static Vector3 Pos(string name) => GameObject.Find(name).transform.position;
 	static string[] Texts() => new[] { "TextLast", "CircleScore", "ComparedScore" }.Select(n => GameObject.Find(n).GetComponent<TextMesh>().text).ToArray();

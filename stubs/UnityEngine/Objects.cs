@@ -150,9 +150,14 @@ namespace UnityEngine {
 		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault();
 
 		// 10 world units in the screen's height
+		static float unit => Screen.height / 10f;
+
 		public Vector3 ScreenToWorldPoint(Vector3 p) {
-			float unit = Screen.height / 10f;
 			return new Vector3(transform.position.x + (p.x - Screen.width / 2f) / unit, transform.position.y + (p.y - Screen.height / 2f) / unit, 0);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 p) {
+			return new Vector3(Screen.width / 2f + (p.x - transform.position.x) * unit, Screen.height / 2f + (p.y - transform.position.y) * unit, 0);
 		}
 	}
 
