@@ -9,7 +9,7 @@ public class InputLogic : MonoBehaviour {
 	public float inputPause = 0.25f;
 
 	float pauseTime;
-	GameObject gLocig;
+	GameObject gLogic;
 	GameLogic gLogicScript;
 	GameObject player;
 	bool drawing;
@@ -18,8 +18,8 @@ public class InputLogic : MonoBehaviour {
 	List<GameObject> points;
 	
 	void Start () {
-		gLocig = GameObject.Find("GameLogic");
-		gLogicScript = gLocig.GetComponent<GameLogic>();
+		gLogic = GameObject.Find("GameLogic");
+		gLogicScript = gLogic.GetComponent<GameLogic>();
 		player = GameObject.Find("Player");
 		points = new List<GameObject>();
 	}

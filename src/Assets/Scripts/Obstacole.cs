@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Obstacole : MonoBehaviour {
 
-	private GameObject gamelLogic;
+	private GameObject gameLogic;
     private GameObject player;
 	public static GameObject lastBlue = null;
 	public GameObject shadow;
@@ -10,7 +10,7 @@ public class Obstacole : MonoBehaviour {
     // initialization
     void Start () {
 		player = GameObject.Find ("Player");
-		gamelLogic = GameObject.Find ("GameLogic");
+		gameLogic = GameObject.Find ("GameLogic");
 		Vector3 parentScale = transform.parent.localScale;
 		transform.localScale = new Vector3 (Mathf.Sign(parentScale.x) * Mathf.Abs(transform.localScale.x),
 		                                   Mathf.Sign(parentScale.y) * Mathf.Abs(transform.localScale.y),
@@ -25,7 +25,7 @@ public class Obstacole : MonoBehaviour {
 			lastBlue = gameObject;
 			transform.GetComponent<Animator>().SetBool("Hit", true);
 			player.SendMessage("Hit", false);
-			gamelLogic.SendMessage("Reset");
+			gameLogic.SendMessage("Reset");
 			player.GetComponent<Animator>().SetTrigger("Shock");
 			player.transform.GetChild(2).gameObject.SetActive(true);
 		}  	

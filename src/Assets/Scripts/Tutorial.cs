@@ -3,7 +3,7 @@ using UnityEngine;
 public class Tutorial : MonoBehaviour {
 	public GameObject[] board;
 
-	GameObject gLocig;
+	GameObject gLogic;
 	GameLogic gLogicScript;
 	int i;
 	public float restTime = 0.5f;
@@ -11,8 +11,8 @@ public class Tutorial : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		gLocig = GameObject.Find("GameLogic");
-		gLogicScript = gLocig.GetComponent<GameLogic>();
+		gLogic = GameObject.Find("GameLogic");
+		gLogicScript = gLogic.GetComponent<GameLogic>();
 		lastTouchTime = Time.time;
 	}
 	
