@@ -14,25 +14,25 @@ public class MoveFromList : MonoBehaviour {
 	float startTime;
 	float timeDelta;
 	int pointNumber;
-	int pointFlag;
+	int pointIndex;
 	bool start;
 
 	void Start () {
-		pointFlag = 0;
+		pointIndex = 0;
 		clickRadius = GetComponent<CircleCollider2D>().radius;
 	}
 
 	void Update () {
 		if (startTime > 0 && start) {
 			float time = Time.timeSinceLevelLoad - startTime;
-			pointFlag = (int)(time / timeDelta);
+			pointIndex = (int)(time / timeDelta);
 			float timeUnit = (time / timeDelta) % 1;
 
-			Vector3 pointStart = pointList[Mathf.Min(pointFlag, pointNumber-1)].transform.position;
-			Vector3 pointEnd = pointList[Mathf.Min(pointFlag+1, pointNumber-1)].transform.position;
+			Vector3 pointStart = pointList[Mathf.Min(pointIndex, pointNumber-1)].transform.position;
+			Vector3 pointEnd = pointList[Mathf.Min(pointIndex+1, pointNumber-1)].transform.position;
 			transform.position = pointStart * (1-timeUnit) + pointEnd * timeUnit;
 
-			if (pointFlag >= pointNumber) {
+			if (pointIndex >= pointNumber) {
 				startTime = 0;
 			}
 		}
@@ -76,7 +76,7 @@ public class MoveFromList : MonoBehaviour {
 		}
 		pointList.Clear();
 		pointNumber = 0;
-		pointFlag = 0;
+		pointIndex = 0;
 		transform.GetChild(0).SendMessage("Reset");
 	}
 

@@ -5,7 +5,7 @@ public class Tutorial : MonoBehaviour {
 
 	GameObject gLogic;
 	GameLogic gLogicScript;
-	int i;
+	int boardIndex;
 	public float restTime = 0.5f;
 	float lastTouchTime;
 
@@ -18,14 +18,14 @@ public class Tutorial : MonoBehaviour {
 	
 	void OnMouseUpAsButton(){
 		if (Time.time - lastTouchTime > restTime) {
-			board [i].GetComponent<Animator>().SetTrigger("Move");
-			i++;
-			if (i==5){
+			board [boardIndex].GetComponent<Animator>().SetTrigger("Move");
+			boardIndex++;
+			if (boardIndex==5){
 				PlayerPrefs.SetString("tutorial","tutorial");
 				gLogicScript.tutorial = false;
 				this.gameObject.SetActive(false);
 			}else{
-				board [i].SetActive(true);
+				board [boardIndex].SetActive(true);
 			}
 			lastTouchTime = Time.time;
 		}
