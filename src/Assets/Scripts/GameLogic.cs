@@ -120,7 +120,7 @@ public class GameLogic : MonoBehaviour {
 	}
 
 	void FlipHorizontal(Transform levelTransform) {
-		Transform enemiesTransform = levelTransform.FindChild("Enemies").transform; 
+		Transform enemiesTransform = levelTransform.FindChild("Enemies");
 		enemiesTransform.localScale = new Vector3(-enemiesTransform.localScale.x, enemiesTransform.localScale.y, enemiesTransform.localScale.z);
 		if(enemiesTransform.localScale.x < 0) {
 			enemiesTransform.localPosition = new Vector3(-0.15f, enemiesTransform.localPosition.y, enemiesTransform.localPosition.z);
@@ -130,7 +130,7 @@ public class GameLogic : MonoBehaviour {
 	}
 
 	void FlipVertical(Transform levelTransform) {
-		Transform enemiesTransform = levelTransform.FindChild("Enemies").transform; 
+		Transform enemiesTransform = levelTransform.FindChild("Enemies");
 		enemiesTransform.localScale = new Vector3(enemiesTransform.localScale.x, -enemiesTransform.localScale.y, enemiesTransform.localScale.z);
 		if(enemiesTransform.localScale.y < 0) {
 			enemiesTransform.localPosition = new Vector3(enemiesTransform.localPosition.x, -0.3f, enemiesTransform.localPosition.z);
@@ -182,7 +182,7 @@ public class GameLogic : MonoBehaviour {
 			if (time >= timer) {
 				win = true;
 				Camera.main.GetComponent<AudioSource>().Stop();
-				menu.gameObject.SetActive(true);
+				menu.SetActive(true);
 				player.SendMessage("TimeUp");
 				SaveScore();
 				playedTime = Time.time - startGameTime;

@@ -50,7 +50,7 @@ public class InputLogic : MonoBehaviour {
 	}
 	
 	void StartInput (Vector3 touchPosition) {
-		RaycastHit2D hit = (Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero));
+		RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero);
 		if (hit.collider != null && hit.collider.name == "Player") {
 			points.Clear();
 			AddPoint(hit.transform.position); 
@@ -69,7 +69,7 @@ public class InputLogic : MonoBehaviour {
 			return;
 		}
 
-		RaycastHit2D hit = (Physics2D.Raycast(point, Vector2.zero));
+		RaycastHit2D hit = Physics2D.Raycast(point, Vector2.zero);
 		point = new Vector3(point.x, point.y, 0);
 		Vector3 lastPoint = points[points.Count - 1].transform.position;
 				
@@ -119,7 +119,7 @@ public class InputLogic : MonoBehaviour {
 	
 	void StopInput() {
 		foreach(GameObject point in points) {
-			Destroy(point.gameObject);		
+			Destroy(point);
 		}
 		drawing = false;
 	}

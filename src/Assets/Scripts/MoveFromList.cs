@@ -72,7 +72,7 @@ public class MoveFromList : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 		}
 		foreach(GameObject point in pointList) {
-			Destroy(point.gameObject);		
+			Destroy(point);
 		}
 		pointList.Clear();
 		pointNumber = 0;

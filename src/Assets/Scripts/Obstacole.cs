@@ -20,10 +20,10 @@ public class Obstacole : MonoBehaviour {
 	void  OnCollisionEnter2D ( Collision2D coll  ){
 		if(coll.gameObject.tag == "Player") {
 			if (lastBlue != null) {
-				lastBlue.transform.GetComponent<Animator>().SetBool("Hit", false);
+				lastBlue.GetComponent<Animator>().SetBool("Hit", false);
 			}
 			lastBlue = gameObject;
-			transform.GetComponent<Animator>().SetBool("Hit", true);
+			GetComponent<Animator>().SetBool("Hit", true);
 			player.SendMessage("Hit", false);
 			gameLogic.SendMessage("Reset");
 			player.GetComponent<Animator>().SetTrigger("Shock");

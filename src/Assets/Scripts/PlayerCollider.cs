@@ -14,7 +14,7 @@ public class PlayerCollider : MonoBehaviour {
 
 	void CheckCollision(Vector3 newPoint) {
 		for (int i = 0; i <= div; ++i) {
-			transform.position = startPoint * ((float)(div - i) / (float)div) + newPoint * ((float)i / (float)div);
+			transform.position = startPoint * ((float)(div - i) / div) + newPoint * ((float)i / div);
 		}
 		startPoint = newPoint;
 	}

@@ -6,8 +6,7 @@ public class RandomClip : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		AudioClip clip = clips [Random.Range (0, clips.Length)];
-		GetComponent<AudioSource> ().clip = clip;
+		GetComponent<AudioSource> ().clip = clips [Random.Range (0, clips.Length)];
 		GetComponent<AudioSource> ().Play ();
 	}
 }

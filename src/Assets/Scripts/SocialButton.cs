@@ -57,7 +57,6 @@ public class SocialButton : MonoBehaviour {
 
 			"#Cool I made this score in Fast Slide. I am the #Best"
 		};
-		string r = texts [Random.Range (0, texts.Length)];
-		return r;
+		return texts [Random.Range (0, texts.Length)];
 		}
 }
