@@ -16,10 +16,10 @@ public class PressButton : MonoBehaviour {
 	void OnMouseUp(){
 		
 		transform.localScale = new Vector3(1f, 1f, 1f);
-		transform.localPosition = new Vector3(0f, 0f,0f);
+		transform.localPosition = Vector3.zero;
 		
 		if (attachedObjects != null) {
-			attachedObjects.transform.localPosition = new Vector3(0f, 0f,0f);
+			attachedObjects.transform.localPosition = Vector3.zero;
 		}
 	}
 }
