@@ -116,7 +116,3 @@ namespace UnityEngine.Audio {
 		public void TransitionTo(float timeToReach) { }
 	}
 }
-
-namespace UnityEngine.SocialPlatforms {
-	public interface ISocialPlatform { }
-}
